@@ -18,7 +18,7 @@ public class IndexModel : CpmPageModel
     [HiddenInput]  [BindProperty(SupportsGet = true)]public Guid OrderId { get; set; }
     private readonly ICpmOrderAppService _orderService;
     public System.Collections.Generic.List<SelectListItem> EmptyList { get; set; } = new List<SelectListItem> { new SelectListItem("", "") };
-    public CpmComponentFilterInput CpmComponentFilter { get; set; }
+    public CpmComponentSelectedFilterInput CpmComponentFilter { get; set; }
     public CpmOrderDto OrderDto { get; set; }
 
    

@@ -1,7 +1,3 @@
-using Bangle.Abp.TagHelperPlus;
-using Zalvotia.Ics.Cpm.Domain.Shared;
-using Zalvotia.Ics.Cpm.Web.Pages.Cpm.Materials.CpmMaterials;
-using Zalvotia.Ics.ProjectManagement.Web.Pages.PM.Projects.ProjectPersonals;
 using System.ComponentModel.DataAnnotations;
 using System.Threading.Tasks;
 using Volo.Abp.AspNetCore.Mvc.UI.Bootstrap.TagHelpers.Form;

@@ -29,6 +29,7 @@ namespace Zalvotia.Ics.Cpm.Web.Pages.Cpm.Orders.CpmOrderDetail
         [BindProperty(SupportsGet = true)]
         public Guid OrderId { get; set; }
 
+        [BindProperty]
         [DataType(DataType.Upload)]
         [Display(Name = "CpmOrderDetailUploadFile")]
         public IFormFile UploadFile { get; set; }
