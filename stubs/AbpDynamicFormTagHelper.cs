@@ -54,15 +54,8 @@ public class AbpDynamicFormTagHelper : TagHelper
             var field = new TagBuilder("input") { TagRenderMode = TagRenderMode.SelfClosing };
             var items = property.GetCustomAttribute<SelectItems>();
             var textArea = property.GetCustomAttribute<TextArea>();
-            var checkbox = items == null && textArea == null && metadata.ModelType == typeof(bool);
-            if (metadata.TemplateHint == "HiddenInput")
-            {
-                field.Attributes["type"] = "hidden";
-                field.Attributes["name"] = name;
-                field.Attributes["value"] = value;
-                content.AppendHtml(field);
-                continue;
-            }
+            var hidden = metadata.TemplateHint == "HiddenInput";
+            var checkbox = !hidden && items == null && textArea == null && metadata.ModelType == typeof(bool);
             if (items != null)
             {
                 field = new TagBuilder("select");
@@ -84,19 +77,14 @@ public class AbpDynamicFormTagHelper : TagHelper
                 field.Attributes["rows"] = textArea.Rows.ToString();
                 field.InnerHtml.Append(value ?? "");
             }
-            else if (checkbox)
+            else
             {
-                field.Attributes["type"] = "checkbox";
-                field.Attributes["value"] = "true";
-                if (true.Equals(explorer.Model))
+                field.Attributes["type"] = hidden ? "hidden" : checkbox ? "checkbox" : metadata.DataTypeName switch { "Date" => "date", "Upload" => "file", _ => "text" };
+                field.Attributes["value"] = checkbox ? "true" : value;
+                if (checkbox && true.Equals(explorer.Model))
                 {
                     field.Attributes["checked"] = "checked";
                 }
-            }
-            else
-            {
-                field.Attributes["type"] = metadata.DataTypeName switch { "Date" => "date", "Upload" => "file", _ => "text" };
-                field.Attributes["value"] = value;
             }
             var id = TagBuilder.CreateSanitizedId(name, "_");
             field.Attributes["id"] = id;
@@ -114,12 +102,18 @@ public class AbpDynamicFormTagHelper : TagHelper
             {
                 field.AddCssClass("form-control-" + size.Size.ToString().ToLowerInvariant());
             }
+            if (hidden)
+            {
+                content.AppendHtml(field);
+                continue;
+            }
             var label = new TagBuilder("label");
             label.Attributes["for"] = id;
             label.InnerHtml.Append(metadata.GetDisplayName());
             content.AppendHtml("<div>").AppendHtml(label).AppendHtml(field);
             if (checkbox)
             {
+                // An unchecked box posts nothing, so false follows it.
                 content.AppendHtml($"<input type=\"hidden\" name=\"{name}\" value=\"false\" />");
             }
             content.AppendHtml("</div>");

@@ -1,16 +1,10 @@
-using System;
-using System.IO;
-using System.Linq;
-using System.Net.Http;
 using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.RegularExpressions;
-using System.Threading.Tasks;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Data.Sqlite;
 using Microsoft.Extensions.DependencyInjection;
-using Xunit;
 
 namespace Zalvotia.Ics.Cpm.Tests;
 
@@ -31,39 +25,29 @@ public class CpmFactory : WebApplicationFactory<Program>
     }
 }
 
-public abstract class CpmTestBase : IClassFixture<CpmFactory>
+public abstract class CpmTestBase(CpmFactory factory) : IClassFixture<CpmFactory>
 {
     protected static readonly Guid Project1 = new("00000000-0000-0000-0000-000000000001");
-    protected static readonly Guid Project2 = new("00000000-0000-0000-0000-000000000002");
     protected static readonly Guid Order1 = new("00000000-0000-0000-0000-000000000011");
     protected static readonly Guid Order2 = new("00000000-0000-0000-0000-000000000012");
 
-    protected readonly CpmFactory Factory;
-    protected readonly HttpClient Client;
-
-    protected CpmTestBase(CpmFactory factory)
-    {
-        Factory = factory;
-        Client = factory.CreateClient();
-    }
+    protected readonly CpmFactory Factory = factory;
+    protected readonly HttpClient Client = factory.CreateClient();
 
     protected T Service<T>() => Factory.Services.CreateScope().ServiceProvider.GetRequiredService<T>();
 
     protected async Task<string> TokenAsync(string url) =>
-        Regex.Match(await Client.GetStringAsync(url), "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+        Regex.Match(await Client.GetStringAsync(url), "__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)").Groups[1].Value;
 
     /// <summary>
     /// Posts the form of the page at url, as the browser does after opening it.
     /// </summary>
-    protected async Task<HttpResponseMessage> PostFormAsync(string url, params (string Name, string Value)[] fields)
-    {
-        var token = await TokenAsync(url);
-        var form = fields.Append(("__RequestVerificationToken", token)).Select(field => new System.Collections.Generic.KeyValuePair<string, string>(field.Item1, field.Item2));
-        return await Client.PostAsync(url, new FormUrlEncodedContent(form));
-    }
+    protected async Task<HttpStatusCode> PostFormAsync(string url, params (string, string)[] fields) =>
+        (await Client.PostAsync(url, new FormUrlEncodedContent(fields.Append(("__RequestVerificationToken", await TokenAsync(url)))
+            .Select(field => KeyValuePair.Create(field.Item1, field.Item2))))).StatusCode;
 
     protected async Task<JsonElement[]> ListAsync(string url) =>
-        (await Client.GetFromJsonAsync<JsonElement>(url)).GetProperty("items").EnumerateArray().ToArray();
+        [.. (await Client.GetFromJsonAsync<JsonElement>("/api/app/" + url)).GetProperty("items").EnumerateArray()];
 
-    protected static string[] Values(JsonElement[] items, string name) => items.Select(item => item.GetProperty(name).ToString()).ToArray();
+    protected async Task<string[]> ValuesAsync(string url, string name) => [.. (await ListAsync(url)).Select(item => item.GetProperty(name).ToString())];
 }

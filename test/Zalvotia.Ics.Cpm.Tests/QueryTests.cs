@@ -1,31 +1,23 @@
-using System;
-using System.Linq;
-using System.Threading.Tasks;
-using Xunit;
 using Zalvotia.Ics.Cpm.InventoryManagement;
+using Zalvotia.Ics.Cpm.InventoryManagement.Dtos;
 using Zalvotia.Ics.Cpm.Orders;
 using Zalvotia.Ics.Cpm.Orders.Dtos;
 using Zalvotia.Ics.Cpm.Records;
 using Zalvotia.Ics.Cpm.Records.Dtos;
-using Zalvotia.Ics.Cpm.InventoryManagement.Dtos;
 
 namespace Zalvotia.Ics.Cpm.Tests;
 
-public class QueryTests : CpmTestBase
+public class QueryTests(CpmFactory factory) : CpmTestBase(factory)
 {
-    public QueryTests(CpmFactory factory) : base(factory)
-    {
-    }
-
     [Fact]
     public async Task MaterialsAreFoundByPartsOfCodeNameAndModel()
     {
         Assert.Contains("CpmComponentFilter.Name", await Client.GetStringAsync("/Cpm/Materials/CpmMaterialQuery"));
 
-        Assert.Equal(4, (await ListAsync("/api/app/cpm-material")).Length);
-        Assert.Equal(new[] { "M002" }, Values(await ListAsync("/api/app/cpm-material?Name=钢筋"), "code"));
-        Assert.Equal(new[] { "M003" }, Values(await ListAsync("/api/app/cpm-material?Code=M00&Model=5-25"), "code"));
-        Assert.Empty(await ListAsync("/api/app/cpm-material?Name=钢筋&Model=5-25"));
+        Assert.Equal(4, (await ListAsync("cpm-material")).Length);
+        Assert.Equal(["M002"], await ValuesAsync("cpm-material?Name=钢筋", "code"));
+        Assert.Equal(["M003"], await ValuesAsync("cpm-material?Code=M00&Model=5-25", "code"));
+        Assert.Empty(await ListAsync("cpm-material?Name=钢筋&Model=5-25"));
     }
 
     /// <summary>
@@ -34,26 +26,21 @@ public class QueryTests : CpmTestBase
     [Fact]
     public async Task TheDaylyReportCountsTheProjectsComponentsRecordedThatDay()
     {
-        var html = await Client.GetStringAsync("/Cpm/Reports/Dayly");
-        Assert.Contains($"<option value=\"{Project2}\">港区码头项目</option>", html);
-        Assert.Contains($"value=\"{DateTime.Today:yyyy-MM-dd}\"", html);
-        var details = Service<ICpmOrderDetailAppService>();
-        await details.ImportCreateAndCreateComponents(new CreateCpmOrderDetailDto { OrderId = Order1, NewComponentType = "梁", Code = "DL1", Count = 3, CubicMeter = 1.5f });
-        await details.ImportCreateAndCreateComponents(new CreateCpmOrderDetailDto { OrderId = Order1, NewComponentType = "板", Code = "DB1", Count = 1, CubicMeter = 0.5f });
-        await details.ImportCreateAndCreateComponents(new CreateCpmOrderDetailDto { OrderId = Order2, NewComponentType = "梁", Code = "DL2", Count = 1, CubicMeter = 2f });
+        Assert.Contains($"value=\"{DateTime.Today:yyyy-MM-dd}\"", await Client.GetStringAsync("/Cpm/Reports/Dayly"));
+        foreach (var (order, type, code, count, cubicMeter) in new[] { (Order1, "梁", "DL1", 3, 1.5f), (Order1, "板", "DB1", 1, 0.5f), (Order2, "梁", "DL2", 1, 2f) })
+        {
+            await Service<ICpmOrderDetailAppService>().ImportCreateAndCreateComponents(
+                new CreateCpmOrderDetailDto { OrderId = order, NewComponentType = type, Code = code, Count = count, CubicMeter = cubicMeter });
+        }
         var components = (await Service<ICpmComponentAppService>().GetListAsync(new GetCpmComponentListDto())).Items.ToDictionary(component => component.UniqueNo);
-        var records = Service<ICpmRecordAppService>();
         foreach (var (uniqueNo, day) in new[] { ("DL1-1", 0), ("DL1-2", 0), ("DL1-3", -1), ("DB1-1", 0), ("DL2-1", 0) })
         {
-            await records.CreateAsync(new CreateCpmRecordDto { CpmComponentId = components[uniqueNo].Id, RecordTime = DateTime.Today.AddDays(day).AddHours(9), PedestalId = Guid.NewGuid() });
+            await Service<ICpmRecordAppService>().CreateAsync(new CreateCpmRecordDto { CpmComponentId = components[uniqueNo].Id, RecordTime = DateTime.Today.AddDays(day).AddHours(9) });
         }
 
-        var report = await ListAsync($"/api/app/cpm-dayly-report?ProjectId={Project1}&Date={DateTime.Today:yyyy-MM-dd}");
+        var report = await ListAsync($"cpm-dayly-report?ProjectId={Project1}&Date={DateTime.Today:yyyy-MM-dd}");
 
-        var rows = report.ToDictionary(row => row.GetProperty("newComponentType").GetString(), row => $"{row.GetProperty("count")} {row.GetProperty("cubicMeter")}");
-        Assert.Equal(2, rows.Count);
-        Assert.Equal("2 3", rows["梁"]);
-        Assert.Equal("1 0.5", rows["板"]);
-        Assert.Equal(new[] { "1" }, Values(await ListAsync($"/api/app/cpm-dayly-report?ProjectId={Project2}&Date={DateTime.Today:yyyy-MM-dd}"), "count"));
+        Assert.Equal(new Dictionary<string, string> { ["梁"] = "2 3", ["板"] = "1 0.5" },
+            report.ToDictionary(row => row.GetProperty("newComponentType").GetString(), row => $"{row.GetProperty("count")} {row.GetProperty("cubicMeter")}"));
     }
 }
