@@ -41,6 +41,8 @@ const abp = {
     async modal(url, onSaved) {
         const dialog = document.createElement('dialog');
         const response = await fetch(url);
+        // Sent to sign in: sign in, then come back to this page.
+        if (response.redirected) return location.assign(new URL(response.url).pathname + '?ReturnUrl=' + encodeURIComponent(location.pathname + location.search));
         dialog.innerHTML = await response.text();
         const error = document.createElement('pre');
         error.textContent = response.ok ? '' : response.status + ' ' + response.statusText;

@@ -44,7 +44,7 @@ namespace Zalvotia.Ics.Cpm.Reports.Dtos
 {
     public class GetDaylyReportDto
     {
-        public Guid ProjectId { get; set; }
+        public Guid? ProjectId { get; set; }
         public DateTime Date { get; set; }
     }
 
