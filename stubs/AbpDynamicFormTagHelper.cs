@@ -1,8 +1,9 @@
 // Stand-in for the abp-dynamic-form tag helper of Volo.Abp.AspNetCore.Mvc.UI.Bootstrap (not served):
-// renders a form with one labelled field per property of abp-model; with submit-button, a post form with
-// the antiforgery token and a save button, else the fields only (a filter form).
+// renders a form with one labelled field per property of abp-model but its select-item lists; with
+// submit-button, a post form with the antiforgery token and a save button, else the fields only (a filter form).
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Globalization;
 using System.Reflection;
@@ -45,7 +46,7 @@ public class AbpDynamicFormTagHelper : TagHelper
         {
             var metadata = explorer.Metadata;
             var property = metadata.ContainerType.GetProperty(metadata.PropertyName);
-            if (property.IsDefined(typeof(DynamicFormIgnore)))
+            if (property.IsDefined(typeof(DynamicFormIgnore)) || typeof(IEnumerable<SelectListItem>).IsAssignableFrom(metadata.ModelType))
             {
                 continue;
             }
@@ -128,14 +129,14 @@ public class AbpDynamicFormTagHelper : TagHelper
     }
 
     /// <summary>
-    /// The select options: a property or field of that name on the page's (or view's) model, else on the form's model.
+    /// The select options: a property of that name on the page's (or view's) model, else on the form's model.
     /// </summary>
     private object FindMember(string name)
     {
         foreach (var owner in new[] { ViewContext.ViewData.Model, Model.Model })
         {
             var type = owner?.GetType();
-            var value = type?.GetProperty(name)?.GetValue(owner) ?? type?.GetField(name)?.GetValue(owner);
+            var value = type?.GetProperty(name)?.GetValue(owner);
             if (value != null)
             {
                 return value;

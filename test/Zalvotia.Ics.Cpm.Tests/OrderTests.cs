@@ -34,9 +34,10 @@ public class OrderTests(CpmFactory factory) : CpmTestBase(factory)
     [Theory]
     [InlineData(".xlsx")]
     [InlineData(".xls")]
+    [InlineData(".XLSX")]
     public async Task ImportSavesDetailsNewTypesAndNumberedComponents(string extension)
     {
-        var (beam, slab, code) = ("梁" + extension.Length, "板" + extension.Length, "KL" + extension.Length);
+        var (beam, slab, code) = ("梁" + extension, "板" + extension, extension + "KL");
         var workbook = Workbook(extension, [beam, code, "300x600", 2, 1.5, "S1", "C40", ""], ["", code + "B", "", 1, 1.2, "", "", ""],
             [slab, "B" + extension.Length, "", 0, 0.8, "", "", ""]);
         await PostFormAsync("/Account/Login", ("UserName", "tester"));
@@ -81,7 +82,7 @@ public class OrderTests(CpmFactory factory) : CpmTestBase(factory)
     /// </summary>
     private static byte[] Workbook(string extension, params object[][] lines)
     {
-        IWorkbook workbook = extension == ".xlsx" ? new XSSFWorkbook() : new HSSFWorkbook();
+        IWorkbook workbook = extension.ToLowerInvariant() == ".xlsx" ? new XSSFWorkbook() : new HSSFWorkbook();
         var sheet = workbook.CreateSheet();
         for (var row = 0; row < 3 + lines.Length; row++)
         {

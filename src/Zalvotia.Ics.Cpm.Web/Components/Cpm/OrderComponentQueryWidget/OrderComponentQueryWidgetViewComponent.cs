@@ -45,5 +45,5 @@ public class OrderComponentQueryWidgetViewModel
     /// SelectItems resolves this by name, so renaming it breaks both dropdowns; it must stay an
     /// instance member and start empty, since the page script fills the options.
     /// </summary>
-    public List<SelectListItem> EmptyList = new List<SelectListItem>();
+    public List<SelectListItem> EmptyList { get; set; } = new List<SelectListItem>();
 }

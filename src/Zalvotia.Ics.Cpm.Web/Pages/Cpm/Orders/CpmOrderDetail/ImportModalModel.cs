@@ -69,10 +69,9 @@ namespace Zalvotia.Ics.Cpm.Web.Pages.Cpm.Orders.CpmOrderDetail
             var buf = await UploadFile.GetAllBytesAsync();
             using (MemoryStream ms = new MemoryStream(buf))
             {
-                // The extension check is case-sensitive and needs ".xlsx" after the first
-                // character; any other name, including ".XLSX", is parsed as the older binary .xls
-                // format.
-                var results = await GetRecord(ms, UploadFile.FileName.IndexOf(".xlsx") > 0);
+                // The extension check ignores case and needs ".xlsx" after the first character; any
+                // other name is parsed as the older binary .xls format.
+                var results = await GetRecord(ms, UploadFile.FileName.IndexOf(".xlsx", StringComparison.OrdinalIgnoreCase) > 0);
                 Records = results;
             }
             // Each record is imported by its own call, so a failure part-way leaves the earlier
@@ -131,8 +130,8 @@ namespace Zalvotia.Ics.Cpm.Web.Pages.Cpm.Orders.CpmOrderDetail
                             if (!string.IsNullOrEmpty(NewComponentType))
                             {
                                 newComponentType = NewComponentType;
-                                // The type is stored untrimmed here but compared and created
-                                // trimmed, so " Wall" and "Wall" become one type.
+                                // The type is stored untrimmed here but deduplicated, compared
+                                // and created trimmed, so " Wall" and "Wall" become one type.
                                 importNewComponentTypes.Add(NewComponentType);
                             }
 
@@ -171,10 +170,8 @@ namespace Zalvotia.Ics.Cpm.Web.Pages.Cpm.Orders.CpmOrderDetail
         private async Task CreateNoExistNewComponentType(List<string> importNewComponentTypes)
         {
             ListResultDto<CpmNewComponentTypeDto> newComponentTypeList = await _newComponentTypeService.GetAllListAsync();
-            // Distinct runs before trimming, so values differing only in spaces survive it; the
-            // existing list is fetched once and not refreshed, so such duplicates could each be
-            // created.
-            List<string> deduplicatedList = importNewComponentTypes.Distinct().ToList();
+            // Distinct runs after trimming, so values differing only in spaces are created once.
+            List<string> deduplicatedList = importNewComponentTypes.Select(p => p.Trim()).Distinct().ToList();
             foreach (string item in deduplicatedList)
             {
                 var newComponentTypeItem = newComponentTypeList.Items.FirstOrDefault(p => p.Text == item.Trim());
