@@ -26,8 +26,8 @@ public class EditModalModel : CpmPageModel
     }
     public virtual async Task OnGetAsync()
     {
-        var loadParameter = await _service.GetAsync(Id);
-        ViewModel = ObjectMapper.Map<CpmComponentDto, CreateEditCpmComponentViewModel>(loadParameter);
+        var component = await _service.GetAsync(Id);
+        ViewModel = ObjectMapper.Map<CpmComponentDto, CreateEditCpmComponentViewModel>(component);
     }
 
     public virtual async Task<IActionResult> OnPostAsync()

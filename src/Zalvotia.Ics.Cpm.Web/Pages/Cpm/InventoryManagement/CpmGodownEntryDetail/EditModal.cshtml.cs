@@ -36,8 +36,8 @@ public class EditModalModel : CpmPageModel
     /// </summary>
     public virtual async Task OnGetAsync()
     {
-        var loadParameter = await _service.GetAsync(Id);
-        ViewModel = ObjectMapper.Map<CpmGodownEntryDetailDto, CreateEditCpmGodownEntryDetailViewModel>(loadParameter);
+        var detail = await _service.GetAsync(Id);
+        ViewModel = ObjectMapper.Map<CpmGodownEntryDetailDto, CreateEditCpmGodownEntryDetailViewModel>(detail);
     }
 
     public virtual async Task<IActionResult> OnPostAsync()
