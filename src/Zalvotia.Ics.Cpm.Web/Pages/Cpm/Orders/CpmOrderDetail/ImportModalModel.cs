@@ -56,10 +56,10 @@ namespace Zalvotia.Ics.Cpm.Web.Pages.Cpm.Orders.CpmOrderDetail
 
         public virtual async Task OnGetAsync()
         {
-            var p = await _orderService.GetAsync(OrderId);
+            var order = await _orderService.GetAsync(OrderId);
             ViewModel = new ImportCpmOrderDetailViewModel();
-            ViewModel.OrderId = p.Id;
-            ViewModel.OrderCode = p.Code;
+            ViewModel.OrderId = order.Id;
+            ViewModel.OrderCode = order.Code;
         }
         public virtual async Task<IActionResult> OnPostAsync()
         {
@@ -71,8 +71,7 @@ namespace Zalvotia.Ics.Cpm.Web.Pages.Cpm.Orders.CpmOrderDetail
             {
                 // The extension check ignores case and needs ".xlsx" after the first character; any
                 // other name is parsed as the older binary .xls format.
-                var results = await GetRecord(ms, UploadFile.FileName.IndexOf(".xlsx", StringComparison.OrdinalIgnoreCase) > 0);
-                Records = results;
+                Records = await GetRecord(ms, UploadFile.FileName.IndexOf(".xlsx", StringComparison.OrdinalIgnoreCase) > 0);
             }
             // Each record is imported by its own call, so a failure part-way leaves the earlier
             // records already imported.
